@@ -104,24 +104,9 @@ namespace UnityEngine
 				r = Vector3.Cross(Vector3.forward, f);
 			r = r.normalized;
 			Vector3 u = Vector3.Cross(f, r);
-			float trace = r.x + u.y + f.z;
-			if (trace > 0)
-			{
-				float s = (float)Math.Sqrt(trace + 1f) * 2f;
-				return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
-			}
-			if (r.x > u.y && r.x > f.z)
-			{
-				float s = (float)Math.Sqrt(1f + r.x - u.y - f.z) * 2f;
-				return new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-			}
-			if (u.y > f.z)
-			{
-				float s = (float)Math.Sqrt(1f + u.y - r.x - f.z) * 2f;
-				return new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
-			}
-			float s2 = (float)Math.Sqrt(1f + f.z - r.x - u.y) * 2f;
-			return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, 0.25f * s2, (r.y - u.x) / s2);
+			System.Numerics.Quaternion q = System.Numerics.Quaternion.CreateFromRotationMatrix(
+				new System.Numerics.Matrix4x4(r.x, r.y, r.z, 0, u.x, u.y, u.z, 0, f.x, f.y, f.z, 0, 0, 0, 0, 1));
+			return new Quaternion(q.X, q.Y, q.Z, q.W);
 		}
 
 		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);

@@ -55,7 +55,7 @@ namespace UnityEngine
 			float bottom = target.y + center.y - height / 2f;
 			isGrounded = bottom <= 0f;
 			if (isGrounded)
-				target.y -= bottom;
+				target.y = height / 2f - center.y;
 			transform.position = target;
 			foreach (Collider other in Physics.Colliders().Where(c => !c.isTrigger && !c.transform.IsChildOf(transform) && Overlaps(c)))
 				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = other });
