@@ -4,6 +4,7 @@ using Torrinex.Backend;
 using Torrinex.Backend.GameSettings;
 using Torrinex.Backend.ItemSystem;
 using Torrinex.Backend.TweeningUtils;
+using Torrinex.Backend.UI;
 using Torrinex.Core;
 using Torrinex.Core.Items;
 using Torrinex.Core.PlayerCore;
@@ -198,6 +199,31 @@ namespace Torrinex.Tests
 			Assert.Equal(1f, Named("Resume").localScale.x, 3);
 			Play("hover=Resume", "frames=10", "Escape");
 			Assert.Equal(1f, Named("Resume").localScale.x, 3);
+		}
+
+		[Fact]
+		public void ShotsLeaveTheCameraStillWithShakeOffAndExpireUnhit()
+		{
+			GameSettingsManager.CurrentSettingsData.gameplaySettings.camShakeEnabled = false;
+			Assert.Contains("shots=0 camera=(0.00,3.00,-6.00)", Play("W frames=80", "scroll=1", "Mouse0", "frames=2", "frames=20"));
+			Assert.Contains("shots=1", Play("S frames=20", "Mouse0", "frames=290"));
+			Assert.Contains("shots=0", Play("frames=15"));
+		}
+
+		[Fact]
+		public void UIElementStackShowsOneChildAndReturnsThroughIt()
+		{
+			UIElement root = Scene.named["PauseMenu"].GetComponent<UIElement>();
+			Assert.False(root.ActivateChildExclusive("none"));
+			root.ActivateChildExclusive("pause");
+			root.ActivateChildExclusive("settings");
+			Assert.False(Scene.named["pause"].activeSelf);
+			Assert.False(root.PopDeactivate());
+			Assert.True(Scene.named["pause"].activeSelf && !Scene.named["settings"].activeSelf);
+			root.ActivateChildExclusive("settings");
+			root.DeactivateRecursively();
+			Assert.False(Scene.named["pause"].activeSelf || Scene.named["settings"].activeSelf);
+			Assert.True(root.PopDeactivate());
 		}
 
 		[Fact]

@@ -52,6 +52,16 @@ namespace Torrinex.Tests
 		}
 
 		[Fact]
+		public void QualityLevelsOverrideWithTheirPresets()
+		{
+			var quality = new Torrinex.Backend.GameSettings.QualitySettings();
+			quality.SetAndOverrideQualityLevel(Torrinex.Backend.GameSettings.QualitySettings.QualityLevel.Low);
+			Assert.Equal((1, 25f, false, false), (quality.shadowCascades, quality.shadowDistance, quality.postProcessEnabled, quality.bloomEnabled));
+			quality.SetAndOverrideQualityLevel(Torrinex.Backend.GameSettings.QualitySettings.QualityLevel.Ultra);
+			Assert.Equal((4, 150f, true, true), (quality.shadowCascades, quality.shadowDistance, quality.postProcessEnabled, quality.bloomEnabled));
+		}
+
+		[Fact]
 		public void ItemContainerSelectsFirstWrapsAndReselectsOnRemove()
 		{
 			var container = new ItemContainer();
