@@ -48,7 +48,6 @@ namespace UnityEngine
 			return a + (b - a) * t;
 		}
 
-		/// <summary>Spherical: turns the direction and blends the length.</summary>
 		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
 		{
 			t = Math.Clamp(t, 0f, 1f);
@@ -95,7 +94,6 @@ namespace UnityEngine
 			return v + q.w * t + Vector3.Cross(axis, t);
 		}
 
-		/// <summary>The rotation whose forward is <paramref name="forward"/> and whose up leans to <paramref name="upwards"/>.</summary>
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
 			Vector3 f = forward.normalized;

@@ -19,7 +19,6 @@ namespace UnityEngine.SceneManagement
 
 		public static Scene GetActiveScene() => new Scene { name = _active };
 
-		/// <summary>Loads at the end of the frame.</summary>
 		public static void LoadScene(string sceneName) => _pending = sceneName;
 
 		/// <summary>Destroys every object not kept on load, builds the scene, then wakes what it made.</summary>

@@ -23,6 +23,14 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
 		public void Invoke(T0 arg0) => _listeners.ForEach(listener => listener(arg0));
+
+		internal void Change(ref T0 field, T0 value)
+		{
+			if (EqualityComparer<T0>.Default.Equals(field, value))
+				return;
+			field = value;
+			Invoke(value);
+		}
 	}
 }
 
@@ -88,7 +96,6 @@ namespace UnityEngine.UI
 
 		public float value { get => _value; set => Set(value, true); }
 
-		/// <summary>Clamps to min/max; tells the listeners of a change when asked to.</summary>
 		protected virtual void Set(float input, bool sendCallback)
 		{
 			input = Math.Clamp(input, minValue, maxValue);
@@ -106,17 +113,7 @@ namespace UnityEngine.UI
 
 		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
-		public bool isOn
-		{
-			get => _isOn;
-			set
-			{
-				if (value == _isOn)
-					return;
-				_isOn = value;
-				onValueChanged.Invoke(value);
-			}
-		}
+		public bool isOn { get => _isOn; set => onValueChanged.Change(ref _isOn, value); }
 	}
 }
 
@@ -136,17 +133,7 @@ namespace TMPro
 
 		public UnityEvent<int> onValueChanged = new UnityEvent<int>();
 
-		public int value
-		{
-			get => _value;
-			set
-			{
-				if (value == _value)
-					return;
-				_value = value;
-				onValueChanged.Invoke(value);
-			}
-		}
+		public int value { get => _value; set => onValueChanged.Change(ref _value, value); }
 
 		public void SetValueWithoutNotify(int input) => _value = input;
 	}

@@ -185,7 +185,7 @@ namespace Torrinex.Tests
 			Play("set=ShadowDistanceField:abc");
 			Assert.Equal(100f, slider.value);
 			Play("set=ShadowDistanceField:500");
-			Assert.Equal(150f, slider.value);
+			Assert.Equal((150f, "150"), (slider.value, field.text));
 			Play("set=ShadowDistance:12.345");
 			Assert.Equal("12.34", field.text);
 		}
