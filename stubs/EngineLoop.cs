@@ -77,8 +77,16 @@ namespace UnityEngine
 				behaviour.Sync();
 		}
 
-		private static MonoBehaviour[] Ordered()
-			=> behaviours.OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToArray();
+		private static readonly Dictionary<Type, int> _executionOrders = new Dictionary<Type, int>();
+
+		private static MonoBehaviour[] Ordered() => behaviours.OrderBy(b => ExecutionOrder(b.GetType())).ToArray();
+
+		private static int ExecutionOrder(Type type)
+		{
+			if (!_executionOrders.TryGetValue(type, out int order))
+				_executionOrders[type] = order = type.GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0;
+			return order;
+		}
 
 		private static void Send(MonoBehaviour[] ordered, string message)
 		{

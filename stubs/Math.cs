@@ -67,8 +67,6 @@ namespace UnityEngine
 			Vector3 direction = from * (float)Math.Cos(angle) + ortho.normalized * (float)Math.Sin(angle);
 			return direction * (lengthA + (lengthB - lengthA) * t);
 		}
-
-		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 	}
 
 	public struct Quaternion

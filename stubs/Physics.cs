@@ -88,9 +88,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
-		public Transform transform => collider.transform;
 	}
 
 	public static class Physics
@@ -123,7 +121,7 @@ namespace UnityEngine
 				if (enter <= exit && enter < nearest)
 				{
 					nearest = enter;
-					hitInfo = new RaycastHit { point = ray.origin + ray.direction * enter, distance = enter, collider = collider };
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * enter, collider = collider };
 				}
 			}
 			return hitInfo.collider != null;
@@ -146,7 +144,7 @@ namespace UnityEngine
 					bool overlapping = own != null && (own.isTrigger || other.isTrigger) && own.Overlaps(other);
 					if (!overlapping)
 						touching.Remove((body, other));
-					else if (touching.Add((body, other)) && body)
+					else if (touching.Add((body, other)))
 						body.gameObject.SendMessage("OnTriggerEnter", other);
 				}
 			}
