@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
@@ -162,10 +163,10 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object => _assets.GetValueOrDefault(path) as T;
 
-		/// <summary>The host registers an asset; a game object becomes a prefab outside the scene.</summary>
+		/// <summary>The host registers an asset file; Load takes its path without the extension. A game object becomes a prefab outside the scene.</summary>
 		public static void Register(string path, Object asset)
 		{
-			_assets[path] = asset;
+			_assets[Path.ChangeExtension(path, null)] = asset;
 			if (asset is GameObject prefab)
 				Unlist(prefab);
 		}

@@ -43,6 +43,11 @@ namespace Torrinex.Tests
 		{
 			Assert.Contains("hp=x100 item=Fist items=1", Play(""));
 			Assert.Equal("Fist", Named("Icon").GetComponent<Image>().sprite.name);
+
+			Named("PlayerHUD").gameObject.SetActive(false);
+			Named("PlayerHUD").gameObject.SetActive(true);
+			Player.vitals.AddHealth(-10);
+			Assert.Equal("x90", Named("LifeText").GetComponent<TMPro.TextMeshProUGUI>().text);
 		}
 
 		[Fact]

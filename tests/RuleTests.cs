@@ -21,12 +21,12 @@ namespace Torrinex.Tests
 			vitals.onHealthModified += changes.Add;
 			vitals.onDead += () => ++deaths;
 
-			vitals.SetCurrentHealth(100);
+			Assert.Equal(1, vitals.GetHealthNormalized());
 			vitals.SetCurrentHealth(150);
 			vitals.AddHealth(-30);
 			Assert.Equal(70, vitals.GetHealth());
 
-			vitals.AddHealth(-70);
+			vitals.AddHealth(-100);
 			vitals.SetCurrentHealth(50);
 			vitals.SetMaxHealth(200);
 			Assert.True(vitals.IsDead());
@@ -39,16 +39,18 @@ namespace Torrinex.Tests
 		public void AbilityCatalogUnlocksKnownIdsAndRenotifies()
 		{
 			var catalog = new PlayerAbilityCatalog("double-jump", "dash");
+			Assert.True(catalog.UnlockAbility("dash"));
+			catalog.ForceNotifyOnAbilityUnlockedListeners();
 			var unlocked = new List<string>();
 			catalog.onAbilityUnlocked += unlocked.Add;
 
 			Assert.False(catalog.UnlockAbility("fly"));
 			Assert.True(catalog.UnlockAbility("double-jump"));
 			Assert.True(catalog.IsUnlocked("double-jump"));
-			Assert.False(catalog.IsUnlocked("dash"));
+			Assert.False(catalog.IsUnlocked("fly"));
 
 			catalog.ForceNotifyOnAbilityUnlockedListeners();
-			Assert.Equal(new List<string> { "double-jump", "double-jump" }, unlocked);
+			Assert.Equal(new List<string> { "double-jump", "double-jump", "dash" }, unlocked);
 		}
 
 		[Fact]

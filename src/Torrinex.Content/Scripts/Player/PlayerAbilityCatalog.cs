@@ -39,7 +39,7 @@ namespace Torrinex.Core.PlayerCore
 				if (ability.id == id)
 				{
 					ability.unlocked = true;
-					onAbilityUnlocked(id);
+					onAbilityUnlocked?.Invoke(id);
 					return true;
 				}
 			}
@@ -52,7 +52,7 @@ namespace Torrinex.Core.PlayerCore
 			{
 				if (ab.unlocked)
 				{
-					onAbilityUnlocked(ab.id);
+					onAbilityUnlocked?.Invoke(ab.id);
 				}
 			}
 		}

@@ -18,7 +18,10 @@ namespace Torrinex.Core.PlayerCore
 
 		private void OnEnable()
 		{
-			Player.OnPlayerInitialized += SubscribeToPostInitializeEvents;
+			if (_player.itemUseHandler != null)
+				SubscribeToPostInitializeEvents();
+			else
+				Player.OnPlayerInitialized += SubscribeToPostInitializeEvents;
 		}
 
 		private void OnDisable()

@@ -22,6 +22,7 @@ namespace Torrinex.Core.UI
 
 		protected override void OnEnable()
 		{
+			base.OnEnable();
 			UpdateValue(value);
 		}
 

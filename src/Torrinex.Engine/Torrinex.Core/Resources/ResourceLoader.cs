@@ -28,7 +28,7 @@ namespace Torrinex.Core
 
 		//BACKEND METHODS -----------------------------------------------------------
 		public static T LoadAsset<T>(string directory, string fileName, string extension) where T : Object
-			=> Resources.Load<T>(Path.Combine(directory, fileName + extension));
+			=> Resources.Load<T>(Path.Combine(directory, fileName));
 		//---------------------------------------------------------------------------
 	}
 }

@@ -20,6 +20,7 @@ namespace Torrinex.Core
 		public VitalSystem(float maxHealth)
 		{
 			SetMaxHealth(maxHealth);
+			_health = maxHealth;
 		}
 
 		public void AddMaxHealth(float value)
@@ -41,11 +42,8 @@ namespace Torrinex.Core
 			if (_isDead)
 				return;
 
-			if (value >= 0 && value <= _maxHealth)
-			{
-				_health = value;
-				onHealthModified?.Invoke(_health);
-			}
+			_health = Math.Clamp(value, 0, _maxHealth);
+			onHealthModified?.Invoke(_health);
 
 			if (_health <= 0 && !_isDead)
 			{
