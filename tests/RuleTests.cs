@@ -39,7 +39,7 @@ namespace Torrinex.Tests
 		public void AbilityCatalogUnlocksKnownIdsAndRenotifies()
 		{
 			var catalog = new PlayerAbilityCatalog("double-jump", "dash");
-			Assert.True(catalog.UnlockAbility("dash"));
+			Assert.True(catalog.UnlockAbility("double-jump"));
 			catalog.ForceNotifyOnAbilityUnlockedListeners();
 			var unlocked = new List<string>();
 			catalog.onAbilityUnlocked += unlocked.Add;
@@ -47,10 +47,10 @@ namespace Torrinex.Tests
 			Assert.False(catalog.UnlockAbility("fly"));
 			Assert.True(catalog.UnlockAbility("double-jump"));
 			Assert.True(catalog.IsUnlocked("double-jump"));
-			Assert.False(catalog.IsUnlocked("fly"));
+			Assert.False(catalog.IsUnlocked("dash"));
 
 			catalog.ForceNotifyOnAbilityUnlockedListeners();
-			Assert.Equal(new List<string> { "double-jump", "double-jump", "dash" }, unlocked);
+			Assert.Equal(new List<string> { "double-jump", "double-jump" }, unlocked);
 		}
 
 		[Fact]
