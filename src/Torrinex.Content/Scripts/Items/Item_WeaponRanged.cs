@@ -35,7 +35,7 @@ namespace Torrinex.Core.Items
         private void Fire(bool isAiming)
         {
             _readyToFire = false;
-            PersistentSingletonMonobehaviour<AudioManager>.Instance.PlayOnce(PersistentSingletonMonobehaviour<AudioManager>.Instance.sfx_shoot);
+            AudioManager.Instance.PlayOnce(AudioManager.Instance.sfx_shoot);
             GameObject projectileGO = Instantiate(_projectilePrefab, _projectileOrigin.position, _projectileOrigin.rotation);
             Projectile projectile = projectileGO.GetComponent<Projectile>();
             projectile.Init(_projectileOrigin.forward, _mainCamera, !isAiming);

@@ -64,9 +64,9 @@ namespace Torrinex.Core.Items
             Destroy(impactParticleGO, 0.15f);
             
             // Gradual camera shake based on distance
-            Vector2 playerPlane = new Vector2(transform.position.x, transform.position.z);
+            Vector2 projectilePlane = new Vector2(transform.position.x, transform.position.z);
             Vector2 camPlane = new Vector2(_camera.transform.position.x, _camera.transform.position.z);
-            float distant = Vector2.SqrMagnitude(playerPlane - camPlane) / (_maxShakeDistance * _maxShakeDistance);
+            float distant = Vector2.SqrMagnitude(projectilePlane - camPlane) / (_maxShakeDistance * _maxShakeDistance);
             CameraShaker.ShakeLocked(_shakeReduction.Evaluate(1f - distant) * _camShakeIntensity, _camShakeDuration);
             
             DestroySelf();

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Torrinex.Backend;
 using Torrinex.Backend.ItemSystem;
 using Torrinex.Backend.TweeningUtils;
 using Torrinex.Core.UI;
@@ -120,7 +119,7 @@ namespace Torrinex.Core.PlayerCore
 				item.SetParent(transform);
 				item.ResetTransform();
 
-				PersistentSingletonMonobehaviour<NotificationManager>.Instance.Push($"Item picked up [" + item.data.itemName + "]");
+				NotificationManager.Instance.Push($"Item picked up [{item.data.itemName}]");
 			}
 		}
 	}

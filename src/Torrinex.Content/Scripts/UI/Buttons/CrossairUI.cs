@@ -21,7 +21,7 @@ namespace Torrinex.Core.UI
 		{
 			Player player = FindObjectOfType<Player>(true);
 			movementController = player.movementController;
-			startPosition = this.transform.localPosition;
+			startPosition = transform.localPosition;
 		}
 
 		private void Update()

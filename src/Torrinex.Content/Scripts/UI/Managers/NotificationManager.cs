@@ -115,12 +115,12 @@ namespace Torrinex.Core.UI
 
 			public static bool operator!=(Notification a, Notification b)
 			{
-				return a.message != b.message || !(a.type == b.type);
+				return a.message != b.message || a.type != b.type;
 			}
 
 			public override string ToString()
 			{
-				return $"{message} ~{type.ToString()}";
+				return $"{message} ~{type}";
 			}
 
 			public override bool Equals(object obj)
