@@ -16,10 +16,10 @@ using Xunit;
 
 namespace Torrinex.Tests
 {
-	/// <summary>One test a job, played through the example's scene and input.</summary>
-	public class JobTests
+	/// <summary>The game's features, each played through the example's scene and input.</summary>
+	public class GameplayTests
 	{
-		public JobTests()
+		public GameplayTests()
 		{
 			GameSettingsManager.ResetAndApplySettings();
 			Scene.Load();

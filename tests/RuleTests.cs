@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Torrinex.Tests
 {
-	/// <summary>The rules the jobs rest on.</summary>
+	/// <summary>The rules the game rests on.</summary>
 	public class RuleTests
 	{
 		[Fact]
